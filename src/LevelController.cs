@@ -210,11 +210,12 @@ public class LevelController : MonoBehaviour {
     }
 
 	private void AchievementCheck() {
-		// Reports jumps minus the initial character, then empties the builder; later appends start
-		// from zero, so later reports undercount by one.
+		// Reports jumps minus the initial character, then leaves only that character, so each
+		// report counts the jumps since the last one.
 		if (!NonPhysicsPlayerTester.JumpCount.Length.Equals (0)) {
 			Singleton<AchievementManager>.Instance.CheckForUpdate (AchievementType.Jump, (NonPhysicsPlayerTester.JumpCount.Length - 1).ToString ());
             NonPhysicsPlayerTester.JumpCount.Remove(0, NonPhysicsPlayerTester.JumpCount.Length);
+            NonPhysicsPlayerTester.JumpCount.Append("0");
 		}
 	}
 }
