@@ -131,15 +131,19 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void Wall_TurnsThePlayerRoundAndATapJumpsTheOtherWay()
+    public void Wall_TurnsThePlayerRoundAndATapInTheAirJumpsTheOtherWay()
     {
         Play(3);
         Run("tap");
         Run("wait 1.2");
         Run("tap");
-        Run("wait 1.2");
-        Assert.True(Player.localScale.x < 0);
+        for (int i = 0; i < 60 && !Jumper.isWallMove; i++)
+        {
+            Frames(1);
+        }
         Assert.True(Jumper.isWallMove);
+        Assert.True(Player.localScale.x < 0);
+        Assert.True(Player.position.y > 0, "in the air: y " + Player.position.y);
 
         Run("tap");
         Run("wait 1.2");

@@ -216,8 +216,10 @@ public class LevelObjectTests : GameTest
         {
             var map = LevelController.instance.GetComponent<MapLoader>().ReadNextXmlFile("any-order");
 
-            Assert.Equal("blink T 2/3 (0, 1.5, 2)", map[0].GetName + " " + map[0].GetTag + " " + map[0].GetAttribute + " " + map[0].GetPosition);
-            Assert.Equal("   (4, 0, 0)", map[1].GetName + " " + map[1].GetTag + " " + map[1].GetAttribute + " " + map[1].GetPosition);
+            Assert.Equal("blink T 2/3", map[0].GetName + " " + map[0].GetTag + " " + map[0].GetAttribute);
+            Assert.Equal(new Vector3(0, 1.5f, 2), map[0].GetPosition);
+            Assert.Equal("  ", map[1].GetName + " " + map[1].GetTag + " " + map[1].GetAttribute);
+            Assert.Equal(new Vector3(4, 0, 0), map[1].GetPosition);
         }
         finally
         {
