@@ -32,7 +32,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void TrackingServer_GetsTheAchievementFormThroughTheProxy_ButNothingOfflineOrWithoutAccount()
+    public async Task TrackingServer_GetsTheAchievementFormThroughTheProxy_ButNothingOfflineOrWithoutAccount()
     {
         TcpListener receiver = new TcpListener(IPAddress.Loopback, 0);
         receiver.Start();
@@ -48,10 +48,11 @@ public class ServiceTests : GameTest
             Task<string> received = Receive(receiver);
             MissionHelper.GetInstance().sendAchivement("player1", "ACHIEVEMENT_ID_JUMP_COUNT_1");
 
-            Assert.True(received.Wait(5000));
-            Assert.StartsWith("POST http://track-op.example:2988/track/event ", received.Result);
-            Assert.Contains("\r\n\r\naccount=player1&packagename=", received.Result);
-            Assert.EndsWith("&eventType=achievement&achievementid=ACHIEVEMENT_ID_JUMP_COUNT_1", received.Result);
+            Assert.Same(received, await Task.WhenAny(received, Task.Delay(5000)));
+            string request = await received;
+            Assert.StartsWith("POST http://track-op.example:2988/track/event ", request);
+            Assert.Contains("\r\n\r\naccount=player1&packagename=", request);
+            Assert.EndsWith("&eventType=achievement&achievementid=ACHIEVEMENT_ID_JUMP_COUNT_1", request);
         }
         finally
         {
