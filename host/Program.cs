@@ -43,8 +43,9 @@ public static class Program
 
         BuildPoolItems();
 
+        // The main scene is built at the end of the first frame and its scripts start in the next.
         Application.LoadLevel("main");
-        Engine.Frame(FRAME);
+        Frames(2 * FRAME);
     }
 
     /// <summary>
@@ -54,7 +55,11 @@ public static class Program
     {
         string[] words = command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         string verb = words.Length > 0 ? words[0] : string.Empty;
-        float seconds = words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0f;
+        float seconds = 0f;
+        if (words.Length > 1 && !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+        {
+            verb = string.Empty;
+        }
         LevelController level = LevelController.instance;
 
         switch (verb)
@@ -141,7 +146,8 @@ public static class Program
         GameObject runner = new GameObject("runner");
         runner.SetActive(false);
         runner.transform.position = new Vector3(-1500f, -2f, 0f);
-        runner.AddComponent<PlayerController_Main>();
+        // Strong enough that the highest hop, 80 up, lands within the 1.5 s between hops.
+        runner.AddComponent<PlayerController_Main>().gravity = -400f;
         runner.AddComponent<CharacterController2D>().platformMask = 1 << PLATFORM_LAYER;
         runner.AddComponent<AudioSource>();
         runner.AddComponent<BoxCollider2D>();

@@ -245,6 +245,16 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
+    public void UnreadableNumber_GetsTheUsageLine_AndTheNextCommandRuns()
+    {
+        Assert.Equal("main", Run("wait x"));
+        Assert.Contains("Commands: wait S, tap, hold S, esc", Log.ToString());
+
+        Run("tap");
+        Assert.StartsWith("game level=1 attempt=1", Run("wait 3"));
+    }
+
+    [Fact]
     public void MenuRunner_RunsRightWrapsHopsAndStopsOnceTheGameStarts()
     {
         Transform runner = GameObject.Find("runner").transform;
@@ -256,7 +266,10 @@ public class GameFlowTests : GameTest
         }
 
         Assert.Equal(100, path[60].x - path[0].x, 1);
-        Assert.Contains(path, p => p.y > 10);
+        // Every 1.5 s a hop leaves the ground at y -2, rises 40 to 80 and lands before the next.
+        List<int> takeoffs = Enumerable.Range(1, path.Count - 1).Where(i => path[i - 1].y < -1.99f && path[i].y > -1.99f).ToList();
+        Assert.Equal(4, takeoffs.Count);
+        Assert.All(takeoffs, i => Assert.InRange(path.Skip(i).Take(90).Max(p => p.y) + 2, 38, 80));
         Assert.Contains(path.Zip(path.Skip(1), (a, b) => b.x - a.x), step => step < -500);
 
         Run("tap");

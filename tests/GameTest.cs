@@ -7,17 +7,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test runs the game as the host does, on a clear world with a fresh save folder, offline
-// unless it says otherwise, and reads what the scripts log.
+// unless it says otherwise, and reads what the scripts and the host log.
 public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter Log = new StringWriter();
     protected bool Online;
     readonly TextWriter mConsole = Console.Out;
+    readonly TextWriter mErrors = Console.Error;
     readonly string mSaveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
     protected GameTest()
     {
         Console.SetOut(Log);
+        Console.SetError(Log);
         Application.persistentDataPath = mSaveFolder;
         NewRun();
     }
@@ -30,7 +32,6 @@ public abstract class GameTest : IDisposable
         GameManager.isStop = false;
         NonPhysicsPlayerTester.JumpCount.Clear().Append("0");
         Program.Setup();
-        Run("wait 0.1");
     }
 
     protected static string Run(string command)
@@ -99,6 +100,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(mConsole);
+        Console.SetError(mErrors);
         Engine.Clear();
         if (Directory.Exists(mSaveFolder))
         {
