@@ -43,9 +43,8 @@ public static class Program
 
         BuildPoolItems();
 
-        // The main scene is built at the end of the first frame and its scripts start in the next.
         Application.LoadLevel("main");
-        Frames(2 * FRAME);
+        Engine.Frame(FRAME);
     }
 
     /// <summary>
