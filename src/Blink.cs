@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class Blink : Blockbase, IAttributeObject, IResetObject
 {
@@ -87,8 +88,8 @@ public class Blink : Blockbase, IAttributeObject, IResetObject
     {
         attribute = pAttribute;
         mAttribute = pAttribute.Split('/');
-        mAliveTime = float.Parse(mAttribute[0]);
-        mCycle = float.Parse(mAttribute[1]);
+        mAliveTime = float.Parse(mAttribute[0], CultureInfo.InvariantCulture);
+        mCycle = float.Parse(mAttribute[1], CultureInfo.InvariantCulture);
         mAlphaValue = (float)Math.Round((float)(0.05f / mAliveTime), 4);
         mWaitTime = (float)Math.Round((float)(mCycle - mAliveTime), 4);
     }

@@ -40,7 +40,6 @@ public class BottomGround : MonoBehaviour, IAttributeObject, IResetObject
             Destroy(GetComponent<BoxCollider2D>());
         }
 
-        gameObject.AddComponent<BoxCollider2D>();
-        gameObject.GetComponent<BoxCollider2D>().isTrigger = true;
+        gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
     }
 }

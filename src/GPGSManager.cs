@@ -353,16 +353,16 @@ public class GpgsManager : MonoBehaviour
     {
         bool result = false;
 
-        if (PlayerPrefs.GetInt("key") == 1)
+        if (PlayerPrefs.GetInt(key) == 1)
         {
-            result = false;
+            return false;
         }
 
         Social.ReportProgress(key, 100, (bool success) =>
         {
             if (success)
             {
-                PlayerPrefs.SetInt("key", 1);
+                PlayerPrefs.SetInt(key, 1);
                 result = true;
             }
         });

@@ -72,8 +72,7 @@ public class LineBlock : MonoBehaviour, IAttributeObject, IResetObject, ITrigger
         {
             Destroy(GetComponent<BoxCollider2D>());
         }
-        gameObject.AddComponent<BoxCollider2D>();
-        gameObject.GetComponent<BoxCollider2D>().isTrigger = true;
+        gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 
         TargetPointer = mAttribute[2];
     }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 public class MapLoader : MonoBehaviour
 {
@@ -60,17 +61,16 @@ public class MapLoader : MonoBehaviour
                 }/// POSITION
                 else if (xmlNodeList[i].ChildNodes.Item(j).Name.Equals("x"))
                 {
-                    // Parsed with the current culture, so a comma decimal locale may misread
-                    // values like "1.5".
-                    x = float.Parse(xmlNodeList[i].ChildNodes.Item(j).InnerText);
+                    // Maps write "1.5" whatever the device's locale.
+                    x = float.Parse(xmlNodeList[i].ChildNodes.Item(j).InnerText, CultureInfo.InvariantCulture);
                 }
                 else if (xmlNodeList[i].ChildNodes.Item(j).Name.Equals("y"))
                 {
-                    y = float.Parse(xmlNodeList[i].ChildNodes.Item(j).InnerText);
+                    y = float.Parse(xmlNodeList[i].ChildNodes.Item(j).InnerText, CultureInfo.InvariantCulture);
                 }
                 else if (xmlNodeList[i].ChildNodes.Item(j).Name.Equals("z"))
                 {
-                    z = float.Parse(xmlNodeList[i].ChildNodes.Item(j).InnerText);
+                    z = float.Parse(xmlNodeList[i].ChildNodes.Item(j).InnerText, CultureInfo.InvariantCulture);
                 }/// TAG
                 else if (xmlNodeList[i].ChildNodes.Item(j).Name.Equals("tag"))
                 {

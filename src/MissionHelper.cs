@@ -50,7 +50,8 @@ public class MissionHelper : MonoBehaviour {
 		}
 		
 		HttpHelper hh = HttpHelper.Instance;
-		// Adds a handler on every send, so each response is delivered to it once per earlier send.
+		// Subscribes once, however many sends there are.
+		hh.OnHttpRequest -= OnHttpResponce;
 		hh.OnHttpRequest += OnHttpResponce;
 		Dictionary<string, string> parameters = new Dictionary<string, string>();
 		parameters.Add("account",accountId);

@@ -122,12 +122,14 @@ public class NonPhysicsPlayerTester : MonoBehaviour, IResetObject {
 		// restarting the hold logic.
 		if (Input.GetMouseButton(0) && !isEndJumping)
         {
-            // The jump count is only incremented when effects sound is on, because it rides inside
-            // the sound branch.
-            if (!isPlaySound && SoundManager.isEffect)
+            // Once per press: the jump is counted, and the sound plays when effects sound is on.
+            if (!isPlaySound)
             {
                 isPlaySound = true;
-                mSound.Play();
+                if (SoundManager.isEffect)
+                {
+                    mSound.Play();
+                }
 
                 IncreJumpCount();
             }

@@ -37,8 +37,10 @@ public class PoolController : MonoBehaviour
     /// <param name="transInfor"></param>
     public void UsePoolObject(TransInfor transInfor)
     {
-        // A full pool returns null here, and the lines below then throw.
+        // A full pool returns null here; the object is then left out of the stage.
         Transform temp = mPool.Spawn(transInfor.GetName, transInfor.GetPosition);
+        if (temp == null)
+            return;
 
         if (transInfor.GetTag != string.Empty)
             temp.tag = transInfor.GetTag;

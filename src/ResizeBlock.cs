@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class ResizeBlock : Blockbase, IAttributeObject, IResetObject
 {
@@ -87,7 +88,7 @@ public class ResizeBlock : Blockbase, IAttributeObject, IResetObject
         mAttribute = pAttribute.Split('/');
 
         mMoveDir = mAttribute[0];
-        mResizeCount = float.Parse(mAttribute[1]);
+        mResizeCount = float.Parse(mAttribute[1], CultureInfo.InvariantCulture);
 
         // The anchor fixes one edge: "left" grows leftward from the right edge, "right" grows
         // rightward, and anything else grows from the centre.

@@ -90,7 +90,7 @@ public class SaveManager : MonoBehaviour
         setData.encrypt = true;
         setData.encryptionPassword = PASS;
 
-        AchievementAttribute SaveData = ES2.Load<AchievementAttribute>("AchievementAttribute?tag=data");
+        AchievementAttribute SaveData = ES2.Load<AchievementAttribute>("AchievementAttribute?tag=data", setData);
         return SaveData;
     }
 
@@ -104,7 +104,7 @@ public class SaveManager : MonoBehaviour
         setData.encrypt = true;
         setData.encryptionPassword = PASS;
 
-        ES2.Save<AchievementAttribute>(AchievementManager.Instance.GetAttribute, "AchievementAttribute?tag=data");
+        ES2.Save<AchievementAttribute>(AchievementManager.Instance.GetAttribute, "AchievementAttribute?tag=data", setData);
     }
 
     /// <summary>

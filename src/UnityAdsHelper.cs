@@ -52,6 +52,10 @@ public class UnityAdsHelper : Singleton<UnityAdsHelper>
             {
                 Advertisement.Show(zoneID, options);
             }
+            else
+            {
+                AdCallbackhandler(ShowResult.Failed);
+            }
         }
     }
 

@@ -20,12 +20,22 @@ public static class ES2
         Write(identifier, JsonSerializer.SerializeToNode(param));
     }
 
+    public static void Save<T>(T param, string identifier, ES2Settings settings)
+    {
+        Write(identifier, JsonSerializer.SerializeToNode(param));
+    }
+
     public static void Save<T>(List<T> param, string identifier, ES2Settings settings)
     {
         Write(identifier, JsonSerializer.SerializeToNode(param));
     }
 
     public static T Load<T>(string identifier)
+    {
+        return Read(identifier).Deserialize<T>();
+    }
+
+    public static T Load<T>(string identifier, ES2Settings settings)
     {
         return Read(identifier).Deserialize<T>();
     }

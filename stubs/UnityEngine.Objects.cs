@@ -410,6 +410,11 @@ namespace UnityEngine
             invokes.Add(new KeyValuePair<string, double>(methodName, Time.time + time));
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(invoke => invoke.Key == methodName);
+        }
+
         internal void RunTimers()
         {
             foreach (KeyValuePair<string, double> invoke in invokes.ToList())

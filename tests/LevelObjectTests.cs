@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -192,6 +193,8 @@ public class LevelObjectTests : GameTest
             Assert.Contains(Spawn("deco", i, 3).GetComponent<tk2dSprite>().spriteName, decos);
         }
         Assert.Null(pool.Spawn("deco", Vector3.zero));
+        // A map asking for one more than the pool holds still loads.
+        PoolController.instance.UsePoolObject(new TransInfor("deco", Vector3.zero, "NONRESET", ""));
 
         PoolController.instance.DeSpawn();
         Assert.All(pool.GetObjects("deco").Concat(pool.GetObjects("player")), t => Assert.False(t.gameObject.activeSelf));
@@ -212,6 +215,7 @@ public class LevelObjectTests : GameTest
         string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Maps", "any-order.xml");
         File.WriteAllText(file, "<?xml version=\"1.0\"?><OBJECTS><obj><attribute>2/3</attribute><y>1.5</y><tag>T</tag><Name>blink</Name>"
             + "<z>2</z></obj><obj><x>4</x></obj></OBJECTS>");
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             var map = LevelController.instance.GetComponent<MapLoader>().ReadNextXmlFile("any-order");
@@ -220,9 +224,17 @@ public class LevelObjectTests : GameTest
             Assert.Equal(new Vector3(0, 1.5f, 2), map[0].GetPosition);
             Assert.Equal("  ", map[1].GetName + " " + map[1].GetTag + " " + map[1].GetAttribute);
             Assert.Equal(new Vector3(4, 0, 0), map[1].GetPosition);
+
+            // On a device whose locale writes "1,5".
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            Assert.Equal(new Vector3(0, 1.5f, 2), LevelController.instance.GetComponent<MapLoader>().ReadNextXmlFile("any-order")[0].GetPosition);
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
             File.Delete(file);
         }
     }

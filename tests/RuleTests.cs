@@ -59,5 +59,15 @@ public class RuleTests : GameTest
         Run("tap");
 
         Assert.Equal("3", AchievementManager.Instance.GetAttribute.JumpCount);
+
+        // With effects sound off, jumps still count.
+        SaveManager.SaveEffectStatus("false");
+        NewRun();
+        Play(1);
+        Run("tap");
+        LevelController.instance.ResetLevel();
+        Run("wait 1.1");
+        Run("tap");
+        Assert.Equal("4", AchievementManager.Instance.GetAttribute.JumpCount);
     }
 }
