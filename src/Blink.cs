@@ -90,8 +90,8 @@ public class Blink : Blockbase, IAttributeObject, IResetObject
         mAttribute = pAttribute.Split('/');
         mAliveTime = float.Parse(mAttribute[0], CultureInfo.InvariantCulture);
         mCycle = float.Parse(mAttribute[1], CultureInfo.InvariantCulture);
-        mAlphaValue = (float)Math.Round((float)(0.05f / mAliveTime), 4);
-        mWaitTime = (float)Math.Round((float)(mCycle - mAliveTime), 4);
+        mAlphaValue = (float)Math.Round(0.05f / mAliveTime, 4);
+        mWaitTime = (float)Math.Round(mCycle - mAliveTime, 4);
     }
 
     public void StartObject()

@@ -125,7 +125,7 @@ public class GpgsManager : MonoBehaviour
         }
         // Thresholds are independent ifs, so one call reposts every tier already reached as well
         // as the newest; clears of 5, 10, 20, 50 and 100 map to indexes 0 to 4.
-        if ((int)type == (int)AchievementType.ClearCount)
+        if (type == AchievementType.ClearCount)
         {
             if (type.Equals(AchievementType.ClearCount))
             {

@@ -77,7 +77,7 @@ public class LevelController : MonoBehaviour {
             mCurrentLevel.Append("0");
         }
         // Past level 25 there are no more levels, so it returns to the main scene.
-        if (int.Parse(mCurrentLevel.Length.ToString()) > 25)
+        if (mCurrentLevel.Length > 25)
         {
             Singleton<SceneManager>.Instance.LoadNewScene(SCENE_TYPE.MAIN_SCENE);
             return;
@@ -97,7 +97,7 @@ public class LevelController : MonoBehaviour {
         }
 
         isFirst = false;
-        levelText.text = mCurrentLevel.Length.ToString(); ;
+        levelText.text = mCurrentLevel.Length.ToString();
         attemptText.text = "1";
         isClear = false;
 

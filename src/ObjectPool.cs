@@ -35,7 +35,7 @@ public class ObjectPool : MonoBehaviour
 
                 for (int j = 0; j < poolLength[i]; j++)
                 {
-                    Transform tempTrans = Instantiate(poolItems[i], Vector3.zero, Quaternion.identity) as Transform;
+                    Transform tempTrans = Instantiate(poolItems[i], Vector3.zero, Quaternion.identity);
                     tempTrans.parent = transform;
                     tempTrans.transform.localPosition = new Vector3(0, 0, 0);
 
