@@ -13,6 +13,6 @@ public class Deco : MonoBehaviour
 	void OnEnable () 
 	{
         // The integer Random.Range excludes its maximum, so 0..5 covers all six names.
-        mSprite.SetSprite(mDecoList[Random.Range(0, 6)]);
+        mSprite.SetSprite(mDecoList[Random.Range(0, mDecoList.Length)]);
 	}
 }

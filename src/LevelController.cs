@@ -77,7 +77,7 @@ public class LevelController : MonoBehaviour {
             mCurrentLevel.Append("0");
         }
         // Past level 25 there are no more levels, so it returns to the main scene.
-        if (mCurrentLevel.Length > 25)
+        if (mCurrentLevel.Length > LevelSelectorController.LEVEL_COUNT)
         {
             Singleton<SceneManager>.Instance.LoadNewScene(SCENE_TYPE.MAIN_SCENE);
             return;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class LevelSelectorController : MonoBehaviour
 {
-    private const int LEVEL_COUNT = 25;
+    public const int LEVEL_COUNT = 25;
 
     public static bool isStartGame;
 
