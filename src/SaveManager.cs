@@ -139,9 +139,6 @@ public class SaveManager : MonoBehaviour
     {
         List<ClearInformation> data = GameManager.Instance.ClearInforList;
 
-        Dictionary<string, object> test = new Dictionary<string, object>();
-        test.Add("clearData", data);
-
         ES2Settings setData = new ES2Settings();
         setData.encrypt = true;
         setData.encryptionPassword = PASS;

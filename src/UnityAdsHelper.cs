@@ -83,8 +83,6 @@ public class UnityAdsHelper : Singleton<UnityAdsHelper>
 
     IEnumerator WaitForAd()
     {
-        float currentTimeScale = Time.timeScale;
-      
         yield return null;
 
         // Waits one frame, then keeps waiting as long as an ad is showing.
