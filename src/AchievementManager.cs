@@ -22,11 +22,11 @@ public class AchievementManager : Singleton<AchievementManager>
         // Saved totals replace the zero defaults only if an Easy Save entry exists.
         if (ES2.Exists("AchievementAttribute"))
         {
-            AchievementAttribute andAttribute = SaveManager.LoadAchievement();
-            this.mAttribute = new AchievementAttribute(andAttribute.JumpCount,
-                                                        andAttribute.DeadCount,
-                                                        andAttribute.TotalClearCount,
-                                                        andAttribute.PlayTime);
+            AchievementAttribute savedAttribute = SaveManager.LoadAchievement();
+            this.mAttribute = new AchievementAttribute(savedAttribute.JumpCount,
+                                                        savedAttribute.DeadCount,
+                                                        savedAttribute.TotalClearCount,
+                                                        savedAttribute.PlayTime);
         }
     }
 

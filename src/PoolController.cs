@@ -48,8 +48,8 @@ public class PoolController : MonoBehaviour
         // Objects with an attribute must carry an IAttributeObject component.
         if (!(transInfor.GetAttribute.Equals(string.Empty)))
         {
-            IAttributeObject peace = temp.GetComponent(typeof(IAttributeObject)) as IAttributeObject;
-            peace.SetAttribute(transInfor.GetAttribute);
+            IAttributeObject attributeObject = temp.GetComponent(typeof(IAttributeObject)) as IAttributeObject;
+            attributeObject.SetAttribute(transInfor.GetAttribute);
         }
 
         // All other tags need an IResetObject component; without one, null is added and
